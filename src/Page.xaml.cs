@@ -167,13 +167,14 @@ namespace GraphicChart
             LayoutRoot.Children.Clear();
 
             List<String> s = new List<String>();
+            List<String> sortReset = new List<String>();
             
             scale.ScaleX = 1;
             scale.ScaleY = 1;
             
-            // One empty list serves as both selection and sort, so the charts come back with no
-            // filtering and no value sort.
-            XmlParsing pr = new XmlParsing(this.LayoutRoot, s, s, null, null);
+            // An empty selection and an empty sort list of their own, so the charts come back with
+            // no filtering and no value sort, and a later exclusion does not become a sort rule.
+            XmlParsing pr = new XmlParsing(this.LayoutRoot, s, sortReset, null, null);
 
             // Reapplies the full-screen fit when in full screen, because the scale was forced to 1
             // just above.

@@ -147,8 +147,8 @@ namespace GraphicChart.Core
                 DrawTittle();
 
                 // A segmentWidth of 0 means there is no data, so the notice only appears when bars
-                // would be narrower than the minimum.
-                if (segmentWidth < gv.MinColumnWidth && segmentWidth != 0)
+                // would be no wider than the minimum.
+                if (segmentWidth <= gv.MinColumnWidth && segmentWidth != 0)
                     DrawTooManyData();
             }
         }

@@ -32,7 +32,7 @@ namespace GraphicChart.Tests
             Assert.Equal("40", texts[3 + 10]);
             Assert.Equal(new[] { "A", "B", "C" }, chart.Labels());
             Assert.Equal(new[] { 50.0, 200, 100 }, chart.Bars().Select(b => b.Height));
-            Assert.Equal(new[] { "10", "40", "20" }, chart.Children.OfType<Canvas>().Single().Children.OfType<TextBlock>().Select(t => t.Text));
+            Assert.Equal(new[] { "10", "40", "20" }, chart.Values());
             Assert.Equal(new[] { "A", "B", "C" }, texts.Take(3));
             Assert.All(chart.Children.OfType<TextBlock>().Take(3), t => Assert.Null(t.RenderTransform));
             Assert.Contains("Graf 1", texts);
@@ -79,10 +79,11 @@ namespace GraphicChart.Tests
             var charts = Plugin.Start(Plugin.Report("A,1", Plugin.Chart(1, "PieChart2D", 1, 2, "top", "center"), Plugin.Chart(2, "PieChart2D", 1, 2, "down", "right"),
                 Plugin.Chart(3, "PieChart2D", 1, 2, "down", "left"), Plugin.Chart(4, "PieChart2D", 1, 2, "down", "center"))).Charts();
 
-            Assert.Equal(new object[] { 0, 0, 2 }, new[] { Grid.RowProperty, Grid.ColumnProperty, Grid.ColumnSpanProperty }.Select(charts[0].GetValue));
-            Assert.Equal(new object[] { 1, 1, 1 }, new[] { Grid.RowProperty, Grid.ColumnProperty, Grid.ColumnSpanProperty }.Select(charts[1].GetValue));
-            Assert.Equal(new object[] { 1, 0, 1 }, new[] { Grid.RowProperty, Grid.ColumnProperty, Grid.ColumnSpanProperty }.Select(charts[2].GetValue));
-            Assert.Equal(new object[] { 1, 0, 1 }, new[] { Grid.RowProperty, Grid.ColumnProperty, Grid.ColumnSpanProperty }.Select(charts[3].GetValue));
+            var cell = new[] { Grid.RowProperty, Grid.ColumnProperty, Grid.ColumnSpanProperty };
+            Assert.Equal(new object[] { 0, 0, 2 }, cell.Select(charts[0].GetValue));
+            Assert.Equal(new object[] { 1, 1, 1 }, cell.Select(charts[1].GetValue));
+            Assert.Equal(new object[] { 1, 0, 1 }, cell.Select(charts[2].GetValue));
+            Assert.Equal(new object[] { 1, 0, 1 }, cell.Select(charts[3].GetValue));
         }
 
         [Fact]
@@ -160,7 +161,9 @@ namespace GraphicChart.Tests
 
             page.Charts()[0].Button("scaleBreaksOn").RaiseClick();
             Assert.NotNull(page.Charts()[0].Button("scaleBreaksOff"));
-            Assert.Equal(0.7, Hover(page.Charts()[0].Bars()[0]));
+            Rectangle hovered = page.Charts()[0].Bars()[0];
+            hovered.RaiseMouseEnter(new Point());
+            Assert.Equal(0.7, hovered.Opacity);
         }
 
         [Fact]
@@ -175,12 +178,6 @@ namespace GraphicChart.Tests
 
             Assert.Equal(new[] { 200.0, 180 }, page.Charts()[0].Bars().Select(b => b.Height));
             Assert.Empty(page.Charts()[0].Children.OfType<Rectangle>());
-        }
-
-        static double Hover(Rectangle bar)
-        {
-            bar.RaiseMouseEnter(new Point());
-            return bar.Opacity;
         }
 
         [Fact]
@@ -209,7 +206,7 @@ namespace GraphicChart.Tests
 
             page.Charts()[0].Button("granularityTermButton").RaiseClick();
             Assert.Equal(new[] { "2008\r\n(1. kvart.)", "2008\r\n(2. kvart.)", "2008\r\n(3. kvart.)", "2009\r\n(4. kvart.)" }, page.Charts()[0].Labels());
-            Assert.Equal(new[] { "35", "4", "8", "16" }, page.Charts()[0].Children.OfType<Canvas>().Single().Children.OfType<TextBlock>().Select(t => t.Text));
+            Assert.Equal(new[] { "35", "4", "8", "16" }, page.Charts()[0].Values());
 
             page.Charts()[0].Button("granularityHalfYearButton").RaiseClick();
             Assert.Equal(new[] { "2008\r\n(1. polrok)", "2008\r\n(2. polrok)", "2009\r\n(2. polrok)" }, page.Charts()[0].Labels());

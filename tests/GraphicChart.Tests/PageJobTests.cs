@@ -99,7 +99,7 @@ namespace GraphicChart.Tests
 
             Assert.StartsWith("Načítavam grafy zo dňa: ", shown);
             Assert.InRange(DateTime.Parse(shown.Substring(24)), DateTime.Now.AddMinutes(-1), DateTime.Now);
-            Assert.Equal(new[] { "1", "2" }, page.Charts()[0].Children.OfType<Canvas>().Single().Children.OfType<TextBlock>().Select(t => t.Text));
+            Assert.Equal(new[] { "1", "2" }, page.Charts()[0].Values());
             using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
             {
                 store.DeleteFile(name + "data.xml");

@@ -78,6 +78,14 @@ namespace GraphicChart.Tests
             return chart.Bars().Select(b => (string)b.Tag).ToArray();
         }
 
+        /// <summary>
+        /// The value written above each bar.
+        /// </summary>
+        public static IEnumerable<string> Values(this Canvas chart)
+        {
+            return chart.Children.OfType<Canvas>().Single().Children.OfType<TextBlock>().Select(t => t.Text);
+        }
+
         public static List<string> Texts(this Canvas chart)
         {
             return chart.Children.OfType<TextBlock>().Select(t => t.Text).ToList();

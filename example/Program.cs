@@ -48,7 +48,7 @@ class Program
             else if (element is Path)
             {
                 PathFigure wedge = ((PathGeometry)((Path)element).Data).Figures[0];
-                Console.WriteLine("  wedge from {0:0.#}° to {1:0.#}°", Angle(wedge, wedge.Segments[0]), Angle(wedge, wedge.Segments[1]));
+                Console.WriteLine("  wedge from {0:0.#}° to {1:0.#}°", Angle(wedge, wedge.Segments[0]), Angle(wedge, wedge.Segments.OfType<ArcSegment>().Last()));
             }
             else if (element is Button)
             {

@@ -80,7 +80,7 @@ namespace GraphicChart.Core
             // The Count checks run before the null check, so a null dataX would fail at the
             // earlier Count access; the full chart is only drawn when every bar can be at least
             // MinColumnWidth wide.
-            if (dataX.Count > 0 && dataX != null && segmentWidth > gv.MinColumnWidth)
+            if (dataX.Count > 0 && dataX != null && segmentWidth >= gv.MinColumnWidth)
             {
                 // Starting at 1 rather than 0 keeps the divisions by this maximum away from zero
                 // when every value is 0 or negative; excluded categories never raise the scale.
@@ -147,8 +147,8 @@ namespace GraphicChart.Core
                 DrawTittle();
 
                 // A segmentWidth of 0 means there is no data, so the notice only appears when bars
-                // would be no wider than the minimum.
-                if (segmentWidth <= gv.MinColumnWidth && segmentWidth != 0)
+                // would be narrower than the minimum.
+                if (segmentWidth < gv.MinColumnWidth && segmentWidth != 0)
                     DrawTooManyData();
             }
         }
@@ -246,8 +246,8 @@ namespace GraphicChart.Core
             {
                 // Integer division by the label length estimates pixels per character; if any
                 // label gets fewer than 7, every label is rotated so that they all match. An empty
-                // label would divide by zero here.
-                if (((segmentWidth / s.Length) < 7))
+                // label has no characters to fit, so it is skipped.
+                if (s.Length > 0 && ((segmentWidth / s.Length) < 7))
                     isRotated = true;
             }
 

@@ -64,6 +64,10 @@ namespace GraphicChart.Core
                 PathSegmentCollection psc = new PathSegmentCollection();
 
                 psc.Add(new LineSegment() { Point = StartPoint });
+                // A value that holds the whole total spans the full circle, whose arc would start
+                // and end at the same point and so draw nothing; it goes first to the far side.
+                if (x == sum)
+                    psc.Add(new ArcSegment() { Size = new Size(100, 100), Point = GetArcEndPoint(lastAngle + 180, 100, 200), SweepDirection = SweepDirection.Clockwise });
                 psc.Add(new ArcSegment() { Size = new Size(100, 100), Point = Arc1, SweepDirection = SweepDirection.Clockwise, IsLargeArc = IsLargeArc });
                 psc.Add(new LineSegment() { Point = Arc1 });
 

@@ -123,9 +123,9 @@ namespace GraphicChart.Core
             {
                 WebClient wc = new WebClient();
                 String s = Application.Current.Resources["xmlSource"].ToString();
-                // Any source containing "zip" anywhere is treated as an archive, and sXML becomes
+                // A source whose path ends in ".zip" is treated as an archive, and sXML becomes
                 // the name of the XML entry inside it.
-                if (s.ToString().IndexOf("zip") != -1)
+                if (new Uri(s).AbsolutePath.EndsWith(".zip"))
                 {
                     
 
@@ -167,10 +167,10 @@ namespace GraphicChart.Core
             string path = name + s2; 
             string datetimeLoad = name + datetimePath; 
             
-            // A failed download leaves the grid as it was and shows nothing to the user.
+            // A failed download leaves the grid as it was and tells the user.
             if (e.Error != null)
             {
-
+                MessageBox.Show("Grafy sa nepodarilo načítať");
             }
             else
             {

@@ -44,8 +44,13 @@ namespace GraphicChart.Tests
             Canvas crowded = Plugin.Start(Plugin.Report("Bratislavsky kraj,1;Kosicky kraj,2", Plugin.Chart(1, "ColumnChart2D", 1, 2, width: 210))).Charts()[0];
             Assert.All(crowded.Children.OfType<TextBlock>().Take(2), t => Assert.Equal(24, ((RotateTransform)t.RenderTransform).Angle));
 
-            // (210 - 90) / 4 gives bars of exactly 30 px, which no longer fit.
-            Canvas full = Plugin.Start(Plugin.Report("A,1;B,2;C,3;D,4", Plugin.Chart(1, "ColumnChart2D", 1, 2, width: 210))).Charts()[0];
+            // A label with no characters is never the one that turns the others.
+            Canvas unnamed = Plugin.Start(Plugin.Report("A,1;,2", Plugin.Chart(1, "ColumnChart2D", 1, 2, width: 210))).Charts()[0];
+            Assert.Equal(new[] { "", "A" }, unnamed.Labels());
+            Assert.All(unnamed.Children.OfType<TextBlock>().Take(2), t => Assert.Null(t.RenderTransform));
+
+            // (210 - 90) / 5 gives bars of 24 px, narrower than the 30 px minimum.
+            Canvas full = Plugin.Start(Plugin.Report("A,1;B,2;C,3;D,4;E,5", Plugin.Chart(1, "ColumnChart2D", 1, 2, width: 210))).Charts()[0];
             Assert.Empty(full.Bars());
             Assert.Equal(new[] { "Graf 1", "Príliš veľa dát na zobrazenie" }, full.Texts());
             Assert.Equal(11 + 2, full.Children.OfType<Line>().Count());
@@ -71,6 +76,13 @@ namespace GraphicChart.Tests
             var colours = new GlobalVariables().chartColor;
             Assert.Equal(new[] { colours[0], colours[1] }, wedges.Select(w => ((SolidColorBrush)w.Fill).Color));
             Assert.Contains("Graf 1", pie.Texts());
+
+            // A value holding the whole total goes round through the far side back to its start.
+            var whole = ((PathGeometry)Plugin.Start(Plugin.Report("A,4;B,0", Plugin.Chart(1, "PieChart2D", 1, 2))).Charts()[0].Children.OfType<Path>().First().Data).Figures[0];
+            var arcs = whole.Segments.OfType<ArcSegment>().ToList();
+            Assert.Equal(2, arcs.Count);
+            Assert.Equal(100, arcs[0].Point.X, 6);
+            Assert.Equal(300, arcs[1].Point.X, 6);
         }
 
         [Fact]

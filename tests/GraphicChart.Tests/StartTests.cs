@@ -95,7 +95,7 @@ namespace GraphicChart.Tests
 
             string shown = Plugin.Output(() => page.Click("LoadButton"));
 
-            Assert.Equal("", shown);
+            Assert.Equal("Grafy sa nepodarilo načítať", shown.Trim());
             Assert.Equal(new[] { "A", "B" }, page.Charts().Single().Labels());
             Assert.Empty(Plugin.Start(source).Charts());
         }

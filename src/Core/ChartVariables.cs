@@ -220,10 +220,7 @@ namespace GraphicChart.Core
         }
 
         System.Windows.Point scaleBreaksClick = new System.Windows.Point();
-        /// <summary>
-        /// The getter and setter work on scaleBreaksClick.
-        /// </summary>
-        public System.Windows.Point SaleBreaksClick
+        public System.Windows.Point ScaleBreaksClick
         {
             get { return scaleBreaksClick; }
             set
@@ -259,11 +256,11 @@ namespace GraphicChart.Core
 
                                  };
       /// <summary>
-      /// Starts at 20 and can be changed through LneDistance.
+      /// Starts at 20 and can be changed through LineDistance.
       /// </summary>
       int lineDistance = 20;
 
-        public int LneDistance
+        public int LineDistance
         {
             get { return lineDistance; }
             set

@@ -106,7 +106,7 @@ namespace GraphicChart.Core
                 if (segmentWidth < gv.MinColumnWidth)
                     segmentWidth = gv.MinColumnWidth;
                 //default number of y axis numbers
-                numberOfYAxis = (cv.ChartHeight - 100d) / gv.LneDistance; //first and second height
+                numberOfYAxis = (cv.ChartHeight - 100d) / gv.LineDistance; //first and second height
 
                 //Count Segment Down and SegmentUp For ScalBreak
                 CountSegDownAndSegUp();
@@ -119,7 +119,7 @@ namespace GraphicChart.Core
                 DrawLineLegend();
                 //Draw grafic
                 DrawGrafSegments();
-                DrawTittle();
+                DrawTitle();
                 //SortButtons
                 DrawSortButtons();
                 //ScaleBreaksButton
@@ -138,13 +138,13 @@ namespace GraphicChart.Core
             else
             {
                 //default number of y axis numbers
-                numberOfYAxis = (cv.ChartHeight - 100d) / gv.LneDistance; //first and second height
+                numberOfYAxis = (cv.ChartHeight - 100d) / gv.LineDistance; //first and second height
 
                 //Draw a X Axis and Y axis Line
                 DrawLineSegments();
                 DrawXAxis();
                 DrawYAxis();
-                DrawTittle();
+                DrawTitle();
 
                 // A segmentWidth of 0 means there is no data, so the notice only appears when bars
                 // would be narrower than the minimum.
@@ -169,11 +169,11 @@ namespace GraphicChart.Core
             { 
                 // This is the same height formula as DrawGrafSegments, turned into the canvas Y of
                 // the bar top, measured from the axis 45 px above the bottom.
-                tempFordY = cv.ChartHeight - 45 - (numberOfYAxis - 1) * gv.LneDistance / maxValueFromDataY * d;
+                tempFordY = cv.ChartHeight - 45 - (numberOfYAxis - 1) * gv.LineDistance / maxValueFromDataY * d;
                 // Screen Y grows downward, so a bar whose top is greater than the click Y lies
                 // below the break line; segD keeps the highest such top and segDownMax keeps its
                 // value.
-                if (tempFordY < segD && tempFordY > cv.SaleBreaksClick.Y && !selectedValues.Contains(dataX[count]))
+                if (tempFordY < segD && tempFordY > cv.ScaleBreaksClick.Y && !selectedValues.Contains(dataX[count]))
                 {
                     segD = tempFordY;
                     segDownMax = d;
@@ -181,7 +181,7 @@ namespace GraphicChart.Core
                 // A point above the break line only counts as a bar below the break when it is the
                 // lowest one there; this keeps the nearest bar under the line as the scale-down
                 // reference.
-                if (tempFordY > segU && tempFordY < cv.SaleBreaksClick.Y && !selectedValues.Contains(dataX[count]))
+                if (tempFordY > segU && tempFordY < cv.ScaleBreaksClick.Y && !selectedValues.Contains(dataX[count]))
                 {
                     segU = tempFordY;
                     segUpMin = d;
@@ -191,16 +191,16 @@ namespace GraphicChart.Core
  
             // A zero click Y means no break has been chosen; segD still at 20000 means no bar lies
             // below the line, so segDown and SegDownAll stay 0 and no break is drawn.
-            if (cv.SaleBreaksClick.Y != 0 && segD != 20000)
+            if (cv.ScaleBreaksClick.Y != 0 && segD != 20000)
             {
                 // segDown is how many whole grid rows separate the tallest bar below the line from
                 // the lowest bar above it; a break is only shown when this is at least 2. For
                 // example, with tops at 300 and 200 and a row distance of 40, (300 - 200) / 40
                 // truncates to 2.
-                segDown = (int)((segD - segU) / gv.LneDistance);
+                segDown = (int)((segD - segU) / gv.LineDistance);
                 // SegDownAll is the number of grid rows from the axis up to the top of the lowest
                 // bar above the line; bars below the break are rescaled to fill these rows.
-                SegDownAll = (int)((cv.ChartHeight - segU - 45) / gv.LneDistance);
+                SegDownAll = (int)((cv.ChartHeight - segU - 45) / gv.LineDistance);
             }
         }
 
@@ -281,9 +281,9 @@ namespace GraphicChart.Core
             {
                 Line lSegment = new Line();
                 lSegment.X1 = 45;
-                lSegment.Y1 = cv.ChartHeight - 45 - gv.LneDistance * i;
+                lSegment.Y1 = cv.ChartHeight - 45 - gv.LineDistance * i;
                 lSegment.X2 = cv.ChartWidth - 50;
-                lSegment.Y2 = cv.ChartHeight - 45 - gv.LneDistance * i;
+                lSegment.Y2 = cv.ChartHeight - 45 - gv.LineDistance * i;
                 lSegment.Stroke = new SolidColorBrush(Color.FromArgb(255, 239, 239, 239));
                 lSegment.StrokeThickness = 1;
                 lSegment.RenderTransform = new TranslateTransform { X = 0.5, Y = 0.5 };
@@ -310,7 +310,7 @@ namespace GraphicChart.Core
                 TextBlock t = new TextBlock();
                 t.Text = Convert.ToString(Math.Round(legend * i, 2));
                 t.Width = 40;
-                Canvas.SetTop(t, Convert.ToDouble(cv.ChartHeight - 45 - gv.LneDistance * i - 6));
+                Canvas.SetTop(t, Convert.ToDouble(cv.ChartHeight - 45 - gv.LineDistance * i - 6));
                 Canvas.SetLeft(t, Convert.ToDouble(0));
                 // Labels under the break row are recomputed on the rescaled lower range, so the
                 // row at SegDownAll - 1 reads segDownMax.
@@ -344,14 +344,14 @@ namespace GraphicChart.Core
                 r.Width = segmentWidth - 10;
                 // The tallest bar that is not excluded reaches numberOfYAxis - 1 rows. Negative
                 // values give a negative height.
-                r.Height = (numberOfYAxis - 1) * gv.LneDistance / maxValueFromDataY * d;
+                r.Height = (numberOfYAxis - 1) * gv.LineDistance / maxValueFromDataY * d;
                 r.Fill = new SolidColorBrush(gv.chartColor[count % 10]);
 
                 if (selectedValues.Contains(dataX[count]))
                 {
                     // Excluded bars are drawn full height and almost transparent, so they can
                     // still be clicked to bring them back.
-                    r.Height = (numberOfYAxis - 1) * gv.LneDistance / maxValueFromDataY * maxValueFromDataY;
+                    r.Height = (numberOfYAxis - 1) * gv.LineDistance / maxValueFromDataY * maxValueFromDataY;
                     r.Fill = new SolidColorBrush(Color.FromArgb(2, 0, 0, 0));
                 }
 
@@ -377,7 +377,7 @@ namespace GraphicChart.Core
                         {
                             // Bars at or below the break reference are stretched to fill
                             // SegDownAll - 1 rows, matching the rescaled left labels.
-                            r.Height = (SegDownAll - 1) * gv.LneDistance / segDownMax * d;
+                            r.Height = (SegDownAll - 1) * gv.LineDistance / segDownMax * d;
                             if (d == 0)
                             {
                                 r.Height = 0;
@@ -418,9 +418,9 @@ namespace GraphicChart.Core
         }
 
         /**
-         * Draw Tittle
+         * Draw Title
          */
-        public void DrawTittle()
+        public void DrawTitle()
         {
 
             if (cv.ShowDescription)
@@ -521,13 +521,13 @@ namespace GraphicChart.Core
         {
             // The break line is only drawn when a point was clicked and the gap holds at least two
             // rows.
-            if (cv.SaleBreaksClick != new Point(0, 0) && segDown >= 2)
+            if (cv.ScaleBreaksClick != new Point(0, 0) && segDown >= 2)
             {
                 /* Horizontal line */
                 Rectangle rectangle = new Rectangle();
                 rectangle.Width = cv.ChartWidth - 20;
                 rectangle.Height = 4;
-                Canvas.SetTop(rectangle, Convert.ToDouble(cv.ChartHeight - 45 - (SegDownAll - 1) * gv.LneDistance - 16));
+                Canvas.SetTop(rectangle, Convert.ToDouble(cv.ChartHeight - 45 - (SegDownAll - 1) * gv.LineDistance - 16));
                 Canvas.SetLeft(rectangle, Convert.ToDouble(10));
                 ImageBrush myBrush = new ImageBrush();
                 myBrush.ImageSource = new BitmapImage(new Uri("Images/scale-break-bg.png", UriKind.Relative));
@@ -536,7 +536,7 @@ namespace GraphicChart.Core
             }
 
             if (segDown < 2)
-                cv.SaleBreaksClick = new Point(0, 0);
+                cv.ScaleBreaksClick = new Point(0, 0);
         }
 
         /**
@@ -552,7 +552,7 @@ namespace GraphicChart.Core
                 // new list as they are.
                 if (cv1.ID == cv.ID)
                 {
-                    cv1.SaleBreaksClick = new Point(0, 0);
+                    cv1.ScaleBreaksClick = new Point(0, 0);
                 }
                 er.Add(cv1);
             }
@@ -697,13 +697,13 @@ namespace GraphicChart.Core
                 {
                     // Clicking a bar with no break set stores the last hover position as the
                     // break; clicking again removes it.
-                    if (cv.SaleBreaksClick == new Point(0, 0))
+                    if (cv.ScaleBreaksClick == new Point(0, 0))
                     {
-                        cv1.SaleBreaksClick = point;
+                        cv1.ScaleBreaksClick = point;
                     }
                     else
                     {
-                        cv1.SaleBreaksClick = new Point(0, 0);
+                        cv1.ScaleBreaksClick = new Point(0, 0);
                     }
                 }
                 er.Add(cv1);
@@ -832,7 +832,7 @@ namespace GraphicChart.Core
             if (cv.ScaleBreaks)
             {
                 cv.ScaleBreaks = false;
-                cv.SaleBreaksClick = new Point(0, 0);
+                cv.ScaleBreaksClick = new Point(0, 0);
             }
             else
             {

@@ -38,7 +38,7 @@ namespace GraphicChart.Core
                 sum += x;
             }
             DrawPieSegment();
-            DrawTittle();
+            DrawTitle();
         }
 
         public void DrawPieSegment()

@@ -162,9 +162,9 @@ namespace GraphicChart.Core
             name = name.Replace('\'', 'x');
             name = name.Replace('"', 'x');
             name = name.Replace('.', 'x');
-            const string s2 = "data.xml";
+            const string dataPath = "data.xml";
             const string datetimePath = "streamdatetime.txt";
-            string path = name + s2; 
+            string path = name + dataPath; 
             string datetimeLoad = name + datetimePath; 
             
             // A failed download leaves the grid as it was and tells the user.
@@ -176,18 +176,18 @@ namespace GraphicChart.Core
             {
                 using (Stream chartStream = e.Result)
                 {
-                        XDocument contactsRss = new XDocument();
+                        XDocument chartDocument = new XDocument();
                         // A non-empty sXML means the stream is a zip, and the XML is read from the
                         // named entry inside it.
                         if (sXML != "")
                         {
                             StreamResourceInfo sri = new StreamResourceInfo(chartStream, "application/zip");
                             StreamResourceInfo xmlStream = Application.GetResourceStream(sri, new Uri(sXML, UriKind.Relative));
-                            contactsRss = XDocument.Load(xmlStream.Stream);
+                            chartDocument = XDocument.Load(xmlStream.Stream);
                         }
                         else
                         {
-                            contactsRss = XDocument.Load(chartStream);
+                            chartDocument = XDocument.Load(chartStream);
                         }
 
                         if (saveLoad == "s")
@@ -199,7 +199,7 @@ namespace GraphicChart.Core
                                 // FileMode.Create overwrites an earlier save for the same source.
                                 var fileStream = storeApplication.OpenFile(path, FileMode.Create, FileAccess.Write);
                                 {
-                                    contactsRss.Save(fileStream);
+                                    chartDocument.Save(fileStream);
                                 }
                                 fileStream.Dispose();
                                 MessageBox.Show("Grafy úspešne uložené");
@@ -234,7 +234,7 @@ namespace GraphicChart.Core
                                 var sr = new StreamReader(fileStream);
                                 // After this, everything below works on the saved copy instead of
                                 // the download.
-                                contactsRss = XDocument.Load(sr);
+                                chartDocument = XDocument.Load(sr);
                                 sr.Dispose();
                                 fileStream.Dispose();
                             }
@@ -250,9 +250,9 @@ namespace GraphicChart.Core
                                 {
                                     var fileStream = storeApplication.OpenFile(datetimeLoad, FileMode.Open);
                                     var sr = new StreamReader(fileStream);
-                                    string xml = sr.ReadLine();
+                                    string datetime = sr.ReadLine();
                                     sr.Close();
-                                    MessageBox.Show("Načítavam grafy zo dňa: " + xml);
+                                    MessageBox.Show("Načítavam grafy zo dňa: " + datetime);
                                 }
                                 finally
                                 {
@@ -271,7 +271,7 @@ namespace GraphicChart.Core
 
                         // Each <row> becomes one list of its <column> texts in document order;
                         // rows may differ in length.
-                        var b_elementData = from b in contactsRss.Descendants("row") select b;
+                        var b_elementData = from b in chartDocument.Descendants("row") select b;
                         foreach (var b in b_elementData)
                         {
 
@@ -289,7 +289,7 @@ namespace GraphicChart.Core
                         // including inside the charts that receive b_element, and each run creates
                         // new ChartVariables objects. A missing element throws
                         // NullReferenceException, and a bad number throws FormatException.
-                        var b_element = from b in contactsRss.Descendants("chart")
+                        var b_element = from b in chartDocument.Descendants("chart")
                                         select new ChartVariables
                                         {
                                             ID = Convert.ToInt32(b.Element("id").Value),

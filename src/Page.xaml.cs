@@ -14,10 +14,10 @@ namespace GraphicChart
     public partial class Page : UserControl
     {
         /// <summary>
-        /// l1 and sort start empty and go to XmlParsing, so the first render has no boundary-value
-        /// selection and no value-sort rules.
+        /// selectedValues and sort start empty and go to XmlParsing, so the first render has no
+        /// boundary-value selection and no value-sort rules.
         /// </summary>
-        private List<String> l1, sort;
+        private List<String> selectedValues, sort;
         public Page()
         {
             InitializeComponent();
@@ -26,10 +26,10 @@ namespace GraphicChart
             // every switch.
             Application.Current.Host.Content.FullScreenChanged += new EventHandler(ScreenChanged);
 
-            l1 = new List<String>();
+            selectedValues = new List<String>();
             sort = new List<String>();
             
-            XmlParsing pr = new XmlParsing(this.LayoutRoot, l1, sort, null, null);
+            XmlParsing pr = new XmlParsing(this.LayoutRoot, selectedValues, sort, null, null);
 
             FullScreenButton.Cursor = Cursors.Hand;
             FullScreenButton.Click += (sender, e) =>

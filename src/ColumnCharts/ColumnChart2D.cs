@@ -17,7 +17,7 @@ namespace GraphicChart.ColumnCharts
     {
         Grid g;
 
-        List<string> s1;
+        List<string> selectedValues;
         List<string> sort;
         Canvas c;
         ChartVariables cv;
@@ -27,23 +27,23 @@ namespace GraphicChart.ColumnCharts
         List<List<string>> dataTemp;
         List<string> dataX = new List<string>();
         List<double> dataY = new List<double>();
-        IEnumerable<ChartVariables> ess;
+        IEnumerable<ChartVariables> charts;
 
        
 
-        public ColumnChart2D(List<string> sort1,List<string> s, Grid g1, ChartVariables cv1, List<List<string>> data1, IEnumerable<ChartVariables> es1)
+        public ColumnChart2D(List<string> sort1,List<string> selectedValues1, Grid g1, ChartVariables cv1, List<List<string>> data1, IEnumerable<ChartVariables> charts1)
         {
             g = g1;
-            s1 = s;
+            selectedValues = selectedValues1;
             cv = cv1;
             data = data1;
             // dataTemp refers to the same list as data, not a copy.
             dataTemp = data1;
             sort = sort1;
-            ess = es1;
+            charts = charts1;
 
 
-            PrepareData prepareData = new PrepareData(dataTemp, s1, cv, sort);
+            PrepareData prepareData = new PrepareData(dataTemp, selectedValues, cv, sort);
 
             dataX = prepareData.ReturnDataX();
             dataY = prepareData.ReturnDataY();
@@ -64,7 +64,7 @@ namespace GraphicChart.ColumnCharts
 
                 // Drawing happens in the GridDraw constructor, and the object is not kept. It gets
                 // all chart definitions along with this one.
-                GridDraw grid = new GridDraw(sort, s1, g, c, cv, dataX, dataY,data,ess);
+                GridDraw grid = new GridDraw(sort, selectedValues, g, c, cv, dataX, dataY,data,charts);
         }
 
 

@@ -33,7 +33,7 @@ namespace GraphicChart.Core
         protected int segmentWidth;
         protected double tempForY;
         protected List<string> selectedValues;
-        protected IEnumerable<ChartVariables> ess;
+        protected IEnumerable<ChartVariables> charts;
         protected Calendar calendarChart;
         protected Point point;
         protected int segDown;
@@ -41,15 +41,15 @@ namespace GraphicChart.Core
         protected double segUpMin;
         protected int SegDownAll;
 
-        public GridDraw(List<string> sort1,List<string> s1, Grid g1, Canvas c1, ChartVariables cv1, List<string> dataX1, List<double> dataY1, List<List<string>> data1, IEnumerable<ChartVariables> es1)
+        public GridDraw(List<string> sort1,List<string> selectedValues1, Grid g1, Canvas c1, ChartVariables cv1, List<string> dataX1, List<double> dataY1, List<List<string>> data1, IEnumerable<ChartVariables> charts1)
         {
             g = g1;
             c = c1;
             cv = cv1;
 
-            ess = es1;
+            charts = charts1;
 
-            selectedValues = s1;
+            selectedValues = selectedValues1;
             data = data1;  
             dataX = dataX1;
             dataY = dataY1;
@@ -545,7 +545,7 @@ namespace GraphicChart.Core
         public void ClearScalBreaksPoint()
         {
             List<ChartVariables> er = new List<ChartVariables>();
-            foreach (ChartVariables cv1 in ess)
+            foreach (ChartVariables cv1 in charts)
             {
 
                 // Only the chart with the same ID is changed; all the others are carried into the
@@ -556,9 +556,9 @@ namespace GraphicChart.Core
                 }
                 er.Add(cv1);
             }
-            // ess now holds the list in which this chart's break point is cleared, so the rebuild
+            // charts now holds the list in which this chart's break point is cleared, so the rebuild
             // below starts with no break.
-            ess = er;
+            charts = er;
         }
 
         /**
@@ -678,7 +678,7 @@ namespace GraphicChart.Core
             {
                 selectedValues.Add(rect.Tag.ToString());
             }
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, ess, cv.Granularity, cv.AlternativeList);
+            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
         }
 
         /**
@@ -690,7 +690,7 @@ namespace GraphicChart.Core
             g.Children.Clear();
             List<ChartVariables> er = new List<ChartVariables>();
 
-            foreach (ChartVariables cv1 in ess)
+            foreach (ChartVariables cv1 in charts)
             {
 
                 if (cv1.ID == cv.ID)
@@ -786,14 +786,14 @@ namespace GraphicChart.Core
                 g.Children.Clear();
                 sort.Remove(sortValue);
                 ClearScalBreaksPoint();
-                XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, ess, cv.Granularity, cv.AlternativeList);
+                XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
             }
             else
             {
                 g.Children.Clear();
                 sort.Add(sortValue);
                 ClearScalBreaksPoint();
-                XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, ess, cv.Granularity, cv.AlternativeList);
+                XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
             }
         }
 
@@ -809,14 +809,14 @@ namespace GraphicChart.Core
                 g.Children.Clear();
                 sort.Remove(sortValue);
                 ClearScalBreaksPoint();
-                XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, ess, cv.Granularity, cv.AlternativeList);
+                XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
             }
             else
             {
                 g.Children.Clear();
                 sort.Add(sortValue);
                 ClearScalBreaksPoint();
-                XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, ess, cv.Granularity, cv.AlternativeList);
+                XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
             }
         }
 
@@ -839,7 +839,7 @@ namespace GraphicChart.Core
                 cv.ScaleBreaks = true;
             }
 
-            foreach (ChartVariables cv1 in ess)
+            foreach (ChartVariables cv1 in charts)
             {
                 if (cv1.ID == cv.ID)
                 {
@@ -873,7 +873,7 @@ namespace GraphicChart.Core
                 cv.AlternativeList.Add(hold);
             }
             ClearScalBreaksPoint();
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, ess, cv.Granularity, cv.AlternativeList);
+            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
         }
 
         /**
@@ -894,7 +894,7 @@ namespace GraphicChart.Core
                 cv.AlternativeList.Add(hold);
             }
             ClearScalBreaksPoint();
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, ess, cv.Granularity, cv.AlternativeList);
+            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
         }
 
         /**
@@ -906,7 +906,7 @@ namespace GraphicChart.Core
             selectedValues = new List<string>();
             sort = new List<string>();
             ClearScalBreaksPoint();
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, ess, "month", cv.AlternativeList);
+            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, "month", cv.AlternativeList);
         }
 
         /**
@@ -918,7 +918,7 @@ namespace GraphicChart.Core
             selectedValues = new List<string>();
             sort = new List<string>();
             ClearScalBreaksPoint();
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, ess, "term", cv.AlternativeList);
+            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, "term", cv.AlternativeList);
         }
 
         /**
@@ -930,7 +930,7 @@ namespace GraphicChart.Core
             selectedValues = new List<string>();
             sort = new List<string>();
             ClearScalBreaksPoint();
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, ess, "half-year", cv.AlternativeList);
+            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, "half-year", cv.AlternativeList);
         }
 
         /**
@@ -942,7 +942,7 @@ namespace GraphicChart.Core
             selectedValues = new List<string>();
             sort = new List<string>();
             ClearScalBreaksPoint();
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, ess, "year", cv.AlternativeList);
+            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, "year", cv.AlternativeList);
         }
 
     }

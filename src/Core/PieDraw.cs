@@ -15,13 +15,13 @@ namespace GraphicChart.Core
         {
         }
 
-        public PieDraw(List<string> sort1, List<string> s1, Grid g1, Canvas c1, ChartVariables cv1, List<string> dataX1, List<double> dataY1, List<List<string>> data1, IEnumerable<ChartVariables> es1)
+        public PieDraw(List<string> sort1, List<string> selectedValues1, Grid g1, Canvas c1, ChartVariables cv1, List<string> dataX1, List<double> dataY1, List<List<string>> data1, IEnumerable<ChartVariables> charts1)
         {
             g = g1;
             c = c1;
             cv = cv1;
-            ess = es1;
-            selectedValues = s1;
+            charts = charts1;
+            selectedValues = selectedValues1;
             data = data1;
             dataX = dataX1;
             dataY = dataY1;

@@ -9,7 +9,7 @@ namespace GraphicChart.Core
     {
         private List<String> dataX = new List<String>();
         private List<double> dataY = new List<double>();
-        private List<String> s1,dataTempX=new List<string>(),sort;
+        private List<String> selectedValues,dataTempX=new List<string>(),sort;
         private List<double> dataTempY=new List<double>();
         private ChartVariables cv;
         private List<List<String>> data,dataTemp;
@@ -19,11 +19,11 @@ namespace GraphicChart.Core
         /// Konstruktor
         /// </summary>
         /// <param name="data1">Data z XML</param>
-        /// <param name="s">Vyber pre medzne Data</param>
+        /// <param name="selectedValues1">Vyber pre medzne Data</param>
         /// <param name="cv1">Objekt s premennymi</param>
-        public PrepareData(List<List<String>> data1, List<String> s, ChartVariables cv1,List<String> sort1)
+        public PrepareData(List<List<String>> data1, List<String> selectedValues1, ChartVariables cv1,List<String> sort1)
         {
-            s1 = s;
+            selectedValues = selectedValues1;
             cv = cv1;                      
             dataTemp = data1;
             sort = sort1;
@@ -142,7 +142,7 @@ namespace GraphicChart.Core
             { 
                 Boolean vymen = false;
                 Boolean same = false;
-                foreach (String s in s1)
+                foreach (String s in selectedValues)
                 {
                     // A row is dropped when any of its cells matches a selection value, unless its
                     // X cell itself matches one. With an empty selection, every row is kept.

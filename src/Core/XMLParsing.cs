@@ -23,7 +23,7 @@ namespace GraphicChart.Core
 
         Grid gr;
 
-        List<string> s1;
+        List<string> selectedValues;
 
         List<List<string>> data;
         /// <summary>
@@ -34,7 +34,7 @@ namespace GraphicChart.Core
         List<string> sort;
 
         String sXML;
-        IEnumerable<ChartVariables> ess;
+        IEnumerable<ChartVariables> charts;
 
         string saveLoad;
 
@@ -43,15 +43,15 @@ namespace GraphicChart.Core
         private List<string> alternativeList;
 
         /// <summary>
-        /// Passing non-null data1 and es1 draws at once with month granularity; if either is null
+        /// Passing non-null data1 and charts1 draws at once with month granularity; if either is null
         /// the data is downloaded instead.
         /// </summary>
-        public XmlParsing(Grid layoutRoot, List<string> s2, List<string> sort1, List<List<string>> data1, IEnumerable<ChartVariables> es1)
+        public XmlParsing(Grid layoutRoot, List<string> selectedValues1, List<string> sort1, List<List<string>> data1, IEnumerable<ChartVariables> charts1)
         {
             gr = layoutRoot;
-            this.ess = es1;
+            this.charts = charts1;
             this.data = data1;
-            this.s1 = s2;
+            this.selectedValues = selectedValues1;
             this.sort = sort1;
             this.sXML = "";
             this.saveLoad = "";
@@ -60,12 +60,12 @@ namespace GraphicChart.Core
             readFromXML();
         }
 
-        public XmlParsing(Grid layoutRoot, List<string> s2, List<string> sort1, List<List<string>> data1, IEnumerable<ChartVariables> es1,string granularity1, List<string> alternativeList1)
+        public XmlParsing(Grid layoutRoot, List<string> selectedValues1, List<string> sort1, List<List<string>> data1, IEnumerable<ChartVariables> charts1,string granularity1, List<string> alternativeList1)
         {
             gr = layoutRoot;
-            this.ess = es1;
+            this.charts = charts1;
             this.data = data1;
-            this.s1 = s2;
+            this.selectedValues = selectedValues1;
             this.sort = sort1;
             this.sXML = "";
             this.saveLoad = "";
@@ -75,16 +75,16 @@ namespace GraphicChart.Core
         }
 
         /// <summary>
-        /// Always downloads, because ess and data are null. saveLoad1 "s" saves the download to
+        /// Always downloads, because charts and data are null. saveLoad1 "s" saves the download to
         /// isolated storage, "l" replaces it with the saved copy, and any other value just draws
         /// it.
         /// </summary>
         public XmlParsing(Grid layoutRoot, string saveLoad1)
         {
             gr = layoutRoot;
-            this.ess = null;
+            this.charts = null;
             this.data = null;
-            this.s1 = new List<string>();
+            this.selectedValues = new List<string>();
             this.sort = new List<string>();
             this.sXML = "";
             this.saveLoad = saveLoad1;
@@ -95,11 +95,11 @@ namespace GraphicChart.Core
         private void readFromXML()
         {
             //ak xml data z application resources su prazdne (teda z menu)
-            if (data != null && ess != null)
+            if (data != null && charts != null)
             {
                 // Granularity and the alternative list are written into each definition before its
                 // chart is built, since the chart reads them from cv.
-                foreach (var b in ess)
+                foreach (var b in charts)
                 {
                     b.Granularity = this.granularity;
                     b.AlternativeList = this.alternativeList;
@@ -109,10 +109,10 @@ namespace GraphicChart.Core
                     switch (b.ChartType)
                     {
                         case "ColumnChart2D":
-                            ColumnChart2D c = new ColumnChart2D(sort, s1, gr, b, data, ess);
+                            ColumnChart2D c = new ColumnChart2D(sort, selectedValues, gr, b, data, charts);
                             break;
                         case "PieChart2D":
-                            PieChart2D p = new PieChart2D(sort, s1, gr, b, data, ess);
+                            PieChart2D p = new PieChart2D(sort, selectedValues, gr, b, data, charts);
                             break;
 
                     }
@@ -320,10 +320,10 @@ namespace GraphicChart.Core
                             switch(b.ChartType)
                             {
                                 case "ColumnChart2D":
-                                    ColumnChart2D c = new ColumnChart2D(this.sort,this.s1, gr, b, rows, b_element);
+                                    ColumnChart2D c = new ColumnChart2D(this.sort,this.selectedValues, gr, b, rows, b_element);
                                     break;
                                 case "PieChart2D":
-                                    PieChart2D p = new PieChart2D(this.sort, this.s1, gr, b, rows, b_element);
+                                    PieChart2D p = new PieChart2D(this.sort, this.selectedValues, gr, b, rows, b_element);
                                     break;
 
                             }

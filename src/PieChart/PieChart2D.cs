@@ -16,7 +16,7 @@ namespace GraphicChart.PieChart
     {
         Grid g;
 
-        List<string> s1;
+        List<string> selectedValues;
         List<string> sort;
         Canvas c;
         ChartVariables cv;
@@ -25,25 +25,25 @@ namespace GraphicChart.PieChart
 
         List<string> dataX = new List<string>();
         List<double> dataY = new List<double>();
-        IEnumerable<ChartVariables> ess;
+        IEnumerable<ChartVariables> charts;
 
 
 
-        public PieChart2D(List<string> sort1, List<string> s, Grid g1, ChartVariables cv1, List<List<string>> data1, IEnumerable<ChartVariables> es1)
+        public PieChart2D(List<string> sort1, List<string> selectedValues1, Grid g1, ChartVariables cv1, List<List<string>> data1, IEnumerable<ChartVariables> charts1)
         {
             g = g1;
-            s1 = s;
+            selectedValues = selectedValues1;
             cv = cv1;
             data = data1;
 
 
             sort = sort1;
-            ess = es1;
+            charts = charts1;
 
 
             // The series come from the same PrepareData steps the column chart uses, so both chart
             // types read the rows the same way.
-            PrepareData prepareData = new PrepareData(this.data, s1, cv, sort);
+            PrepareData prepareData = new PrepareData(this.data, selectedValues, cv, sort);
 
             dataX = prepareData.ReturnDataX();
             dataY = prepareData.ReturnDataY();
@@ -62,7 +62,7 @@ namespace GraphicChart.PieChart
             
             // Drawing happens in the PieDraw constructor, and the object is not kept. It gets all
             // chart definitions along with this one.
-            GraphicChart.Core.PieDraw pie = new GraphicChart.Core.PieDraw(sort, s1, g, c, cv, dataX, dataY, this.data, ess);
+            GraphicChart.Core.PieDraw pie = new GraphicChart.Core.PieDraw(sort, selectedValues, g, c, cv, dataX, dataY, this.data, charts);
         }
 
 

@@ -29,7 +29,7 @@ namespace GraphicChart
             selectedValues = new List<String>();
             sort = new List<String>();
             
-            XmlParsing pr = new XmlParsing(this.LayoutRoot, selectedValues, sort, null, null);
+            new XmlParsing(this.LayoutRoot, selectedValues, sort, null, null);
 
             FullScreenButton.Cursor = Cursors.Hand;
             FullScreenButton.Click += (sender, e) =>
@@ -166,15 +166,12 @@ namespace GraphicChart
             // The grid is emptied first, since XmlParsing adds the charts again into LayoutRoot.
             LayoutRoot.Children.Clear();
 
-            List<String> s = new List<String>();
-            List<String> sortReset = new List<String>();
-            
             scale.ScaleX = 1;
             scale.ScaleY = 1;
             
             // An empty selection and an empty sort list of their own, so the charts come back with
             // no filtering and no value sort, and a later exclusion does not become a sort rule.
-            XmlParsing pr = new XmlParsing(this.LayoutRoot, s, sortReset, null, null);
+            new XmlParsing(this.LayoutRoot, new List<String>(), new List<String>(), null, null);
 
             // Reapplies the full-screen fit when in full screen, because the scale was forced to 1
             // just above.
@@ -185,14 +182,14 @@ namespace GraphicChart
         private void SaveGraf(object sender, RoutedEventArgs e)
         {
          
-            XmlParsing pr = new XmlParsing(this.LayoutRoot, "s");
+            new XmlParsing(this.LayoutRoot, "s");
         }
 
         //metoda ktora nacita nastavenie a XML ak je nakonfigurovane
         private void LoadGraf(object sender, RoutedEventArgs e)
         {
 
-            XmlParsing pr = new XmlParsing(this.LayoutRoot, "l");
+            new XmlParsing(this.LayoutRoot, "l");
         }
 
         //metoda na zoom +

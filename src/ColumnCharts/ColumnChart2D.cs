@@ -24,7 +24,6 @@ namespace GraphicChart.ColumnCharts
         List<List<string>> data;
 
 
-        List<List<string>> dataTemp;
         List<string> dataX = new List<string>();
         List<double> dataY = new List<double>();
         IEnumerable<ChartVariables> charts;
@@ -37,13 +36,11 @@ namespace GraphicChart.ColumnCharts
             selectedValues = selectedValues1;
             cv = cv1;
             data = data1;
-            // dataTemp refers to the same list as data, not a copy.
-            dataTemp = data1;
             sort = sort1;
             charts = charts1;
 
 
-            PrepareData prepareData = new PrepareData(dataTemp, selectedValues, cv, sort);
+            PrepareData prepareData = new PrepareData(data, selectedValues, cv, sort);
 
             dataX = prepareData.ReturnDataX();
             dataY = prepareData.ReturnDataY();
@@ -56,7 +53,7 @@ namespace GraphicChart.ColumnCharts
 
             // The positioning object is created before the canvas is sized and added to the grid;
             // the returned instance is not used.
-            InsertChartToGrid insert = new InsertChartToGrid(c, cv);
+            new InsertChartToGrid(c, cv);
                 c.Width = cv.ChartWidth;
                 c.Height = cv.ChartHeight;
                 c.Background = new SolidColorBrush(Colors.White);
@@ -64,7 +61,7 @@ namespace GraphicChart.ColumnCharts
 
                 // Drawing happens in the GridDraw constructor, and the object is not kept. It gets
                 // all chart definitions along with this one.
-                GridDraw grid = new GridDraw(sort, selectedValues, g, c, cv, dataX, dataY,data,charts);
+                new GridDraw(sort, selectedValues, g, c, cv, dataX, dataY,data,charts);
         }
 
 

@@ -255,17 +255,17 @@ namespace GraphicChart.Core
             {
                 TextBlock t = new TextBlock();
                 t.Text = dataX[index];
-                Canvas.SetTop(t, Convert.ToDouble(cv.ChartHeight - 40));
+                Canvas.SetTop(t, cv.ChartHeight - 40);
                 // ActualWidth is 0 before the text is laid out, so this centres the label's left
                 // edge in its bar slot, not the label itself.
-                Canvas.SetLeft(t, Convert.ToDouble(55 + index * segmentWidth + (segmentWidth - t.ActualWidth) / 2));
+                Canvas.SetLeft(t, 55 + index * segmentWidth + (segmentWidth - t.ActualWidth) / 2);
                 t.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
                 t.TextAlignment = TextAlignment.Left;
-                t.FontSize = Convert.ToDouble(9);
+                t.FontSize = 9;
 
                 if (isRotated)
                 {
-                    Canvas.SetLeft(t, Convert.ToDouble(55 + index * segmentWidth + (segmentWidth - t.ActualWidth) / 2));
+                    Canvas.SetLeft(t, 55 + index * segmentWidth + (segmentWidth - t.ActualWidth) / 2);
                     t.RenderTransform = new RotateTransform { Angle = 24 };
                 }
                 c.Children.Add(t);
@@ -310,8 +310,8 @@ namespace GraphicChart.Core
                 TextBlock t = new TextBlock();
                 t.Text = Convert.ToString(Math.Round(legend * i, 2));
                 t.Width = 40;
-                Canvas.SetTop(t, Convert.ToDouble(cv.ChartHeight - 45 - gv.LineDistance * i - 6));
-                Canvas.SetLeft(t, Convert.ToDouble(0));
+                Canvas.SetTop(t, cv.ChartHeight - 45 - gv.LineDistance * i - 6);
+                Canvas.SetLeft(t, 0);
                 // Labels under the break row are recomputed on the rescaled lower range, so the
                 // row at SegDownAll - 1 reads segDownMax.
                 if (cv.ScaleBreaks && i < SegDownAll)
@@ -323,7 +323,7 @@ namespace GraphicChart.Core
                     }
                 }
                 t.TextAlignment = TextAlignment.Right;
-                t.FontSize = Convert.ToDouble(8);
+                t.FontSize = 8;
                 c.Children.Add(t);
             }
         }
@@ -355,8 +355,8 @@ namespace GraphicChart.Core
                     r.Fill = new SolidColorBrush(Color.FromArgb(2, 0, 0, 0));
                 }
 
-                Canvas.SetTop(r, Convert.ToDouble(cv.ChartHeight - 45 - r.Height));
-                Canvas.SetLeft(r, Convert.ToDouble(55 + count * segmentWidth));
+                Canvas.SetTop(r, cv.ChartHeight - 45 - r.Height);
+                Canvas.SetLeft(r, 55 + count * segmentWidth);
 
 
 
@@ -382,7 +382,7 @@ namespace GraphicChart.Core
                             {
                                 r.Height = 0;
                             }
-                            Canvas.SetTop(r, Convert.ToDouble(cv.ChartHeight - 45 - r.Height));
+                            Canvas.SetTop(r, cv.ChartHeight - 45 - r.Height);
                         }
 
                     }
@@ -396,10 +396,10 @@ namespace GraphicChart.Core
                 t.Text = Convert.ToString(d);
                 // The value label sits 12 px above the bar top and uses the final, possibly
                 // rescaled height.
-                Canvas.SetTop(t, Convert.ToDouble(cv.ChartHeight - r.Height - 57));
-                Canvas.SetLeft(t, Convert.ToDouble(55 + count * segmentWidth + (segmentWidth - t.ActualWidth) / 2));
+                Canvas.SetTop(t, cv.ChartHeight - r.Height - 57);
+                Canvas.SetLeft(t, 55 + count * segmentWidth + (segmentWidth - t.ActualWidth) / 2);
                 t.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
-                t.FontSize = Convert.ToDouble(8);
+                t.FontSize = 8;
                 t.Foreground = new SolidColorBrush(Color.FromArgb(155, 175, 175, 175));
 
 
@@ -409,7 +409,7 @@ namespace GraphicChart.Core
                 {
                     // Excluded bars show their value just above the axis in a reddish colour
                     // instead of above their invisible full-height rectangle.
-                    Canvas.SetTop(t, Convert.ToDouble(cv.ChartHeight - 59));
+                    Canvas.SetTop(t, cv.ChartHeight - 59);
                     t.Foreground = new SolidColorBrush(Color.FromArgb(155, 255, 143, 143));
                 }
             }
@@ -428,10 +428,10 @@ namespace GraphicChart.Core
                 TextBlock t = new TextBlock();
                 t.Width = cv.ChartWidth - 100;
                 t.Text = cv.ChartHeading;
-                Canvas.SetTop(t, Convert.ToDouble(10));
-                Canvas.SetLeft(t, Convert.ToDouble(60));
+                Canvas.SetTop(t, 10);
+                Canvas.SetLeft(t, 60);
                 t.TextAlignment = TextAlignment.Left;
-                t.FontSize = Convert.ToDouble(12);
+                t.FontSize = 12;
                 c.Children.Add(t);
             }
         }
@@ -444,10 +444,10 @@ namespace GraphicChart.Core
             TextBlock t = new TextBlock();
             t.Width = cv.ChartWidth - 100;
             t.Text = gv.TooManyData;
-            Canvas.SetTop(t, Convert.ToDouble(cv.ChartHeight / 2));
-            Canvas.SetLeft(t, Convert.ToDouble(60));
+            Canvas.SetTop(t, cv.ChartHeight / 2);
+            Canvas.SetLeft(t, 60);
             t.TextAlignment = TextAlignment.Left;
-            t.FontSize = Convert.ToDouble(12);
+            t.FontSize = 12;
             t.TextAlignment = TextAlignment.Left;
 
             c.Children.Add(t);
@@ -462,8 +462,8 @@ namespace GraphicChart.Core
             Button buttonA = new Button();
             buttonA.Width = 12;
             buttonA.Height = 12;
-            Canvas.SetTop(buttonA, Convert.ToDouble(cv.ChartHeight - 35));
-            Canvas.SetLeft(buttonA, Convert.ToDouble(15));
+            Canvas.SetTop(buttonA, cv.ChartHeight - 35);
+            Canvas.SetLeft(buttonA, 15);
             buttonA.Style = Application.Current.Resources["sortAButton"] as Style;
             buttonA.Cursor = Cursors.Hand;
             c.Children.Add(buttonA);
@@ -475,8 +475,8 @@ namespace GraphicChart.Core
             Button buttonD = new Button();
             buttonD.Width = 12;
             buttonD.Height = 12;
-            Canvas.SetTop(buttonD, Convert.ToDouble(cv.ChartHeight - 35));
-            Canvas.SetLeft(buttonD, Convert.ToDouble(30));
+            Canvas.SetTop(buttonD, cv.ChartHeight - 35);
+            Canvas.SetLeft(buttonD, 30);
             buttonD.Style = Application.Current.Resources["sortDButton"] as Style;
             buttonD.Cursor = Cursors.Hand;
             c.Children.Add(buttonD);
@@ -494,8 +494,8 @@ namespace GraphicChart.Core
             Button button = new Button();
             button.Width = 12;
             button.Height = 12;
-            Canvas.SetTop(button, Convert.ToDouble(cv.ChartHeight - 50));
-            Canvas.SetLeft(button, Convert.ToDouble(cv.ChartWidth - 40));
+            Canvas.SetTop(button, cv.ChartHeight - 50);
+            Canvas.SetLeft(button, cv.ChartWidth - 40);
 
             if (cv.ScaleBreaks)
             {
@@ -527,8 +527,8 @@ namespace GraphicChart.Core
                 Rectangle rectangle = new Rectangle();
                 rectangle.Width = cv.ChartWidth - 20;
                 rectangle.Height = 4;
-                Canvas.SetTop(rectangle, Convert.ToDouble(cv.ChartHeight - 45 - (SegDownAll - 1) * gv.LineDistance - 16));
-                Canvas.SetLeft(rectangle, Convert.ToDouble(10));
+                Canvas.SetTop(rectangle, cv.ChartHeight - 45 - (SegDownAll - 1) * gv.LineDistance - 16);
+                Canvas.SetLeft(rectangle, 10);
                 ImageBrush myBrush = new ImageBrush();
                 myBrush.ImageSource = new BitmapImage(new Uri("Images/scale-break-bg.png", UriKind.Relative));
                 rectangle.Fill = myBrush;
@@ -571,8 +571,8 @@ namespace GraphicChart.Core
                 Button buttonFirst = new Button();
                 buttonFirst.Width = 12;
                 buttonFirst.Height = 12;
-                Canvas.SetTop(buttonFirst, Convert.ToDouble(cv.ChartHeight - 20));
-                Canvas.SetLeft(buttonFirst, Convert.ToDouble(15));
+                Canvas.SetTop(buttonFirst, cv.ChartHeight - 20);
+                Canvas.SetLeft(buttonFirst, 15);
                 buttonFirst.Style = Application.Current.Resources["alternativeFirstButton"] as Style;
                 buttonFirst.Cursor = Cursors.Hand;
                 c.Children.Add(buttonFirst);
@@ -587,8 +587,8 @@ namespace GraphicChart.Core
                 Button button = new Button();
                 button.Width = 12;
                 button.Height = 12;
-                Canvas.SetTop(button, Convert.ToDouble(cv.ChartHeight - 20));
-                Canvas.SetLeft(button, Convert.ToDouble(30));
+                Canvas.SetTop(button, cv.ChartHeight - 20);
+                Canvas.SetLeft(button, 30);
                 button.Style = Application.Current.Resources["alternativeSecondButton"] as Style;
                 button.Cursor = Cursors.Hand;
                 c.Children.Add(button);
@@ -608,8 +608,8 @@ namespace GraphicChart.Core
             Button buttonDownFirst = new Button();
             buttonDownFirst.Width = 12;
             buttonDownFirst.Height = 12;
-            Canvas.SetTop(buttonDownFirst, Convert.ToDouble(cv.ChartHeight - 35));
-            Canvas.SetLeft(buttonDownFirst, Convert.ToDouble(cv.ChartWidth - 40));
+            Canvas.SetTop(buttonDownFirst, cv.ChartHeight - 35);
+            Canvas.SetLeft(buttonDownFirst, cv.ChartWidth - 40);
             buttonDownFirst.Style = Application.Current.Resources["granularityMonthButton"] as Style;
             buttonDownFirst.Cursor = Cursors.Hand;
             c.Children.Add(buttonDownFirst);
@@ -621,8 +621,8 @@ namespace GraphicChart.Core
             Button buttonDownSecond = new Button();
             buttonDownSecond.Width = 12;
             buttonDownSecond.Height = 12;
-            Canvas.SetTop(buttonDownSecond, Convert.ToDouble(cv.ChartHeight - 35));
-            Canvas.SetLeft(buttonDownSecond, Convert.ToDouble(cv.ChartWidth - 25));
+            Canvas.SetTop(buttonDownSecond, cv.ChartHeight - 35);
+            Canvas.SetLeft(buttonDownSecond, cv.ChartWidth - 25);
             buttonDownSecond.Style = Application.Current.Resources["granularityTermButton"] as Style;
             buttonDownSecond.Cursor = Cursors.Hand;
             c.Children.Add(buttonDownSecond);
@@ -634,8 +634,8 @@ namespace GraphicChart.Core
             Button buttonUpFirst = new Button();
             buttonUpFirst.Width = 12;
             buttonUpFirst.Height = 12;
-            Canvas.SetTop(buttonUpFirst, Convert.ToDouble(cv.ChartHeight - 20));
-            Canvas.SetLeft(buttonUpFirst, Convert.ToDouble(cv.ChartWidth - 40));
+            Canvas.SetTop(buttonUpFirst, cv.ChartHeight - 20);
+            Canvas.SetLeft(buttonUpFirst, cv.ChartWidth - 40);
             buttonUpFirst.Style = Application.Current.Resources["granularityHalfYearButton"] as Style;
             buttonUpFirst.Cursor = Cursors.Hand;
             c.Children.Add(buttonUpFirst);
@@ -646,8 +646,8 @@ namespace GraphicChart.Core
             Button button = new Button();
             button.Width = 12;
             button.Height = 12;
-            Canvas.SetTop(button, Convert.ToDouble(cv.ChartHeight - 20));
-            Canvas.SetLeft(button, Convert.ToDouble(cv.ChartWidth - 25));
+            Canvas.SetTop(button, cv.ChartHeight - 20);
+            Canvas.SetLeft(button, cv.ChartWidth - 25);
             button.Style = Application.Current.Resources["granularityYearButton"] as Style;
             button.Cursor = Cursors.Hand;
             c.Children.Add(button);
@@ -678,7 +678,7 @@ namespace GraphicChart.Core
             {
                 selectedValues.Add(rect.Tag.ToString());
             }
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
+            new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
         }
 
         /**
@@ -708,8 +708,7 @@ namespace GraphicChart.Core
                 }
                 er.Add(cv1);
             }
-            IEnumerable<ChartVariables> es = er;
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, es, cv.Granularity, cv.AlternativeList);
+            new XmlParsing(g, selectedValues, sort, data, er, cv.Granularity, cv.AlternativeList);
 
         }
 
@@ -786,14 +785,14 @@ namespace GraphicChart.Core
                 g.Children.Clear();
                 sort.Remove(sortValue);
                 ClearScalBreaksPoint();
-                XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
+                new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
             }
             else
             {
                 g.Children.Clear();
                 sort.Add(sortValue);
                 ClearScalBreaksPoint();
-                XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
+                new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
             }
         }
 
@@ -809,14 +808,14 @@ namespace GraphicChart.Core
                 g.Children.Clear();
                 sort.Remove(sortValue);
                 ClearScalBreaksPoint();
-                XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
+                new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
             }
             else
             {
                 g.Children.Clear();
                 sort.Add(sortValue);
                 ClearScalBreaksPoint();
-                XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
+                new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
             }
         }
 
@@ -848,8 +847,7 @@ namespace GraphicChart.Core
                 er.Add(cv1);
             }
 
-            IEnumerable<ChartVariables> es = er;
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, es, cv.Granularity, cv.AlternativeList);
+            new XmlParsing(g, selectedValues, sort, data, er, cv.Granularity, cv.AlternativeList);
         }
 
         /**
@@ -873,7 +871,7 @@ namespace GraphicChart.Core
                 cv.AlternativeList.Add(hold);
             }
             ClearScalBreaksPoint();
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
+            new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
         }
 
         /**
@@ -894,7 +892,7 @@ namespace GraphicChart.Core
                 cv.AlternativeList.Add(hold);
             }
             ClearScalBreaksPoint();
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
+            new XmlParsing(g, selectedValues, sort, data, charts, cv.Granularity, cv.AlternativeList);
         }
 
         /**
@@ -906,7 +904,7 @@ namespace GraphicChart.Core
             selectedValues = new List<string>();
             sort = new List<string>();
             ClearScalBreaksPoint();
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, "month", cv.AlternativeList);
+            new XmlParsing(g, selectedValues, sort, data, charts, "month", cv.AlternativeList);
         }
 
         /**
@@ -918,7 +916,7 @@ namespace GraphicChart.Core
             selectedValues = new List<string>();
             sort = new List<string>();
             ClearScalBreaksPoint();
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, "term", cv.AlternativeList);
+            new XmlParsing(g, selectedValues, sort, data, charts, "term", cv.AlternativeList);
         }
 
         /**
@@ -930,7 +928,7 @@ namespace GraphicChart.Core
             selectedValues = new List<string>();
             sort = new List<string>();
             ClearScalBreaksPoint();
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, "half-year", cv.AlternativeList);
+            new XmlParsing(g, selectedValues, sort, data, charts, "half-year", cv.AlternativeList);
         }
 
         /**
@@ -942,7 +940,7 @@ namespace GraphicChart.Core
             selectedValues = new List<string>();
             sort = new List<string>();
             ClearScalBreaksPoint();
-            XmlParsing xmlParsing = new XmlParsing(g, selectedValues, sort, data, charts, "year", cv.AlternativeList);
+            new XmlParsing(g, selectedValues, sort, data, charts, "year", cv.AlternativeList);
         }
 
     }

@@ -32,9 +32,8 @@ namespace GraphicChart.Core
             // The total must be known before drawing, since every slice is sized against it.
             sum = 0;
 
-            foreach (double s in dataY)
+            foreach (double x in dataY)
             {
-                Double x =  (Double)s;
                 sum += x;
             }
             DrawPieSegment();
@@ -46,9 +45,8 @@ namespace GraphicChart.Core
             double lastAngle = 0;
 
             int i = 0;
-            foreach(double s in dataY)
+            foreach(double x in dataY)
             {
-                Double x = (Double)s;
                 // Slice end angle, in degrees, is the running start plus this value's share of
                 // 360; e.g. values 1 and 3 give a total of 4, so the slices span 0-90 and 90-360.
                 double angle = lastAngle + (360 / sum) * x;
@@ -84,7 +82,7 @@ namespace GraphicChart.Core
                     // Closing the figure draws the edge from the arc end back to the centre,
                     // finishing the wedge.
                     IsClosed = true,
-                    StartPoint = new Point(Convert.ToDouble(200), Convert.ToDouble(200)),
+                    StartPoint = new Point(200, 200),
                     Segments = psc                    
                 },           
             }

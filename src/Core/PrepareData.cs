@@ -12,7 +12,7 @@ namespace GraphicChart.Core
         private List<String> selectedValues,dataTempX=new List<string>(),sort;
         private List<double> dataTempY=new List<double>();
         private ChartVariables cv;
-        private List<List<String>> data,dataTemp;
+        private List<List<String>> data;
         private List<DataItem> tempSort = new List<DataItem>();
         
         /// <summary>
@@ -25,13 +25,12 @@ namespace GraphicChart.Core
         {
             selectedValues = selectedValues1;
             cv = cv1;                      
-            dataTemp = data1;
             sort = sort1;
 
             // The input rows are copied into a deep copy, because the alternative-label and
             // granularity steps overwrite cells and the caller's lists must keep the raw values.
             data = new List<List<string>>();
-            foreach(List<String> d in dataTemp)
+            foreach(List<String> d in data1)
             {
                 List<String> temp=new List<string>();
                 data.Add(temp);
@@ -179,9 +178,8 @@ namespace GraphicChart.Core
 
                 foreach (String s in dataTempX)
                 {
-                    String s1 = s;
                     DataItem temp = new DataItem();
-                    temp.DataX = s1;
+                    temp.DataX = s;
                     temp.DataY = dataTempY[m];
                     tempSort.Add(temp);
                     m++;
@@ -211,18 +209,16 @@ namespace GraphicChart.Core
                 dataTempX=new List<string>();
                 dataTempY=new List<double>();
 
-                foreach (DataItem i in tempSort)
+                foreach (DataItem item in tempSort)
                 {
-                    DataItem item=i;
                     dataTempX.Add(item.DataX);
                     dataTempY.Add(item.DataY);
                 }
                 //Sort
                 if (sort.Count > 0)
                 {
-                    foreach (String s in sort)
+                    foreach (String sortRule in sort)
                     {
-                        String sortRule = s;
                             // The rule's first character is compared with the chart ID, so only
                             // IDs of one digit can match, and the second character "a" means
                             // ascending Y with anything else descending.
@@ -245,9 +241,8 @@ namespace GraphicChart.Core
                     dataTempX = new List<string>();
                     dataTempY = new List<double>();
 
-                    foreach (DataItem i in tempSort)
+                    foreach (DataItem item in tempSort)
                     {
-                        DataItem item = i;
                         dataTempX.Add(item.DataX);
                         dataTempY.Add(item.DataY);
                     }

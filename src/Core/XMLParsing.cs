@@ -109,10 +109,10 @@ namespace GraphicChart.Core
                     switch (b.ChartType)
                     {
                         case "ColumnChart2D":
-                            ColumnChart2D c = new ColumnChart2D(sort, selectedValues, gr, b, data, charts);
+                            new ColumnChart2D(sort, selectedValues, gr, b, data, charts);
                             break;
                         case "PieChart2D":
-                            PieChart2D p = new PieChart2D(sort, selectedValues, gr, b, data, charts);
+                            new PieChart2D(sort, selectedValues, gr, b, data, charts);
                             break;
 
                     }
@@ -133,7 +133,7 @@ namespace GraphicChart.Core
                     // ".../files/report.zip" gives "report", then "report.xml". This assumes the
                     // last '.' comes after the last '/'; otherwise the length is negative and
                     // Substring throws.
-                    sXML = s.ToString().Substring(s.ToString().LastIndexOf('/') + 1, s.ToString().LastIndexOf('.') - s.ToString().LastIndexOf('/') - 1);
+                    sXML = s.Substring(s.LastIndexOf('/') + 1, s.LastIndexOf('.') - s.LastIndexOf('/') - 1);
                     sXML += ".xml";
                 }
 
@@ -271,13 +271,11 @@ namespace GraphicChart.Core
 
                         // Each <row> becomes one list of its <column> texts in document order;
                         // rows may differ in length.
-                        var b_elementData = from b in chartDocument.Descendants("row") select b;
-                        foreach (var b in b_elementData)
+                        foreach (var b in chartDocument.Descendants("row"))
                         {
 
                             List<string> data1 = new List<string>();
-                            var column_element = from s in b.Elements("column") select s;
-                            foreach (var s in column_element)
+                            foreach (var s in b.Elements("column"))
                             {
                                 data1.Add(s.Value);
                             }
@@ -320,10 +318,10 @@ namespace GraphicChart.Core
                             switch(b.ChartType)
                             {
                                 case "ColumnChart2D":
-                                    ColumnChart2D c = new ColumnChart2D(this.sort,this.selectedValues, gr, b, rows, b_element);
+                                    new ColumnChart2D(this.sort,this.selectedValues, gr, b, rows, b_element);
                                     break;
                                 case "PieChart2D":
-                                    PieChart2D p = new PieChart2D(this.sort, this.selectedValues, gr, b, rows, b_element);
+                                    new PieChart2D(this.sort, this.selectedValues, gr, b, rows, b_element);
                                     break;
 
                             }

@@ -53,7 +53,7 @@ namespace GraphicChart.PieChart
             c = new Canvas();
             c.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Top);
 
-            InsertChartToGrid insert = new InsertChartToGrid(c, cv);
+            new InsertChartToGrid(c, cv);
                 c.Width = cv.ChartWidth;
                 c.Height = cv.ChartHeight;
                 c.Background = new SolidColorBrush(Colors.White);
@@ -62,7 +62,7 @@ namespace GraphicChart.PieChart
             
             // Drawing happens in the PieDraw constructor, and the object is not kept. It gets all
             // chart definitions along with this one.
-            GraphicChart.Core.PieDraw pie = new GraphicChart.Core.PieDraw(sort, selectedValues, g, c, cv, dataX, dataY, this.data, charts);
+            new PieDraw(sort, selectedValues, g, c, cv, dataX, dataY, this.data, charts);
         }
 
 

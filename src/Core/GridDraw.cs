@@ -345,7 +345,7 @@ namespace GraphicChart.Core
                 // The tallest bar that is not excluded reaches numberOfYAxis - 1 rows. Negative
                 // values give a negative height.
                 r.Height = (numberOfYAxis - 1) * gv.LineDistance / maxValueFromDataY * d;
-                r.Fill = new SolidColorBrush(gv.chartColor[count % 10]);
+                r.Fill = new SolidColorBrush(gv.chartColor[count % gv.chartColor.Length]);
 
                 if (selectedValues.Contains(dataX[count]))
                 {

@@ -72,7 +72,7 @@ namespace GraphicChart.Core
                 Path p = new Path()
                 {
                     StrokeLineJoin = PenLineJoin.Round,
-                    Fill = new SolidColorBrush(gv.chartColor[(i++)%10]),
+                    Fill = new SolidColorBrush(gv.chartColor[(i++) % gv.chartColor.Length]),
                     Data = new PathGeometry()
                     {
                         Figures = new PathFigureCollection

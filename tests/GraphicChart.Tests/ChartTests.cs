@@ -10,7 +10,7 @@ using Path = System.Windows.Shapes.Path;
 
 namespace GraphicChart.Tests
 {
-    public class ChartJobTests
+    public class ChartTests
     {
         const string Rows = "A,x,10;B,y,40;C,x,20";
 

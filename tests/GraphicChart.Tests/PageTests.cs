@@ -10,7 +10,7 @@ using Xunit;
 
 namespace GraphicChart.Tests
 {
-    public class PageJobTests
+    public class PageTests
     {
         static double Scale(Page page)
         {
